@@ -1583,7 +1583,8 @@ public partial class PledgeRequest : FT.BasePageUI
             if (e.Item.ItemType == ListItemType.Item ||
                 e.Item.ItemType == ListItemType.AlternatingItem)
             {
-                
+                ((HiddenField)e.Item.FindControl("hdnPledgedQty")).Value = Convert.ToString(DataBinder.Eval(e.Item.DataItem, "nPledgedQuantity"), System.Globalization.CultureInfo.CurrentCulture);
+                ((HiddenField)e.Item.FindControl("hdnSDPPriorityConfig")).Value = Convert.ToString(DataBinder.Eval(e.Item.DataItem, "sDPPriorityConfig"), System.Globalization.CultureInfo.CurrentCulture);
                 CheckBox cboxPledge = (CheckBox)e.Item.FindControl("DPStock2");
                 TextBox txtQty = (TextBox)e.Item.FindControl("nPledgedReqQuantity");
                 Label lblCol = (Label)e.Item.FindControl("lblColText");

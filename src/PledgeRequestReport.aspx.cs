@@ -6,7 +6,7 @@ using TradingBL;
 using System.Web;
 using Modals;
 
-public partial class PledgeRequest : System.Web.UI.Page
+public partial class PledgeRequestReport : System.Web.UI.Page
 {
 
     /// <summary>

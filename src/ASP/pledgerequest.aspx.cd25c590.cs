@@ -49,15 +49,9 @@ namespace ASP {
         [System.Diagnostics.DebuggerNonUserCode()]
         private System.Web.UI.HtmlControls.HtmlMeta @__BuildControl__control3() {
             System.Web.UI.HtmlControls.HtmlMeta @__ctrl;
-            // When a WebObjectActivator is registered, the control instance comes from it.
-            // Otherwise a plain instance is constructed. Every control builder below follows the
-            // same rule.
-            if ((global::System.Web.HttpRuntime.WebObjectActivator != null)) {
-                @__ctrl = ((System.Web.UI.HtmlControls.HtmlMeta)(global::System.Web.HttpRuntime.WebObjectActivator.GetService(typeof(global::System.Web.UI.HtmlControls.HtmlMeta))));
-            }
-            else {
-                @__ctrl = new global::System.Web.UI.HtmlControls.HtmlMeta();
-            }
+            // The control is created with new: Mono's System.Web has no WebObjectActivator.
+            // Every control builder below follows the same rule.
+            @__ctrl = new global::System.Web.UI.HtmlControls.HtmlMeta();
             ((System.Web.UI.IAttributeAccessor)(@__ctrl)).SetAttribute("charset", "utf-8");
             // The trace data pairs the built control with its place in the page markup. It is used
             // only when a tracing helper is present.
@@ -110,12 +104,7 @@ namespace ASP {
         [System.Diagnostics.DebuggerNonUserCode()]
         private System.Web.UI.HtmlControls.HtmlMeta @__BuildControl__control4() {
             System.Web.UI.HtmlControls.HtmlMeta @__ctrl;
-            if ((global::System.Web.HttpRuntime.WebObjectActivator != null)) {
-                @__ctrl = ((System.Web.UI.HtmlControls.HtmlMeta)(global::System.Web.HttpRuntime.WebObjectActivator.GetService(typeof(global::System.Web.UI.HtmlControls.HtmlMeta))));
-            }
-            else {
-                @__ctrl = new global::System.Web.UI.HtmlControls.HtmlMeta();
-            }
+            @__ctrl = new global::System.Web.UI.HtmlControls.HtmlMeta();
             ((System.Web.UI.IAttributeAccessor)(@__ctrl)).SetAttribute("http-equiv", "X-UA-Compatible");
             // The IE=edge content asks Internet Explorer to use its newest document mode instead
             // of a compatibility mode.
@@ -133,12 +122,7 @@ namespace ASP {
         [System.Diagnostics.DebuggerNonUserCode()]
         private System.Web.UI.HtmlControls.HtmlMeta @__BuildControl__control5() {
             System.Web.UI.HtmlControls.HtmlMeta @__ctrl;
-            if ((global::System.Web.HttpRuntime.WebObjectActivator != null)) {
-                @__ctrl = ((System.Web.UI.HtmlControls.HtmlMeta)(global::System.Web.HttpRuntime.WebObjectActivator.GetService(typeof(global::System.Web.UI.HtmlControls.HtmlMeta))));
-            }
-            else {
-                @__ctrl = new global::System.Web.UI.HtmlControls.HtmlMeta();
-            }
+            @__ctrl = new global::System.Web.UI.HtmlControls.HtmlMeta();
             @__ctrl.Name = "viewport";
             // The viewport content is sent to the browser exactly as written here.
             @__ctrl.Content = "width=device-width, inital-scale=1.0";
@@ -155,12 +139,7 @@ namespace ASP {
         [System.Diagnostics.DebuggerNonUserCode()]
         private System.Web.UI.HtmlControls.HtmlTitle @__BuildControl__control6() {
             System.Web.UI.HtmlControls.HtmlTitle @__ctrl;
-            if ((global::System.Web.HttpRuntime.WebObjectActivator != null)) {
-                @__ctrl = ((System.Web.UI.HtmlControls.HtmlTitle)(global::System.Web.HttpRuntime.WebObjectActivator.GetService(typeof(global::System.Web.UI.HtmlControls.HtmlTitle))));
-            }
-            else {
-                @__ctrl = new global::System.Web.UI.HtmlControls.HtmlTitle();
-            }
+            @__ctrl = new global::System.Web.UI.HtmlControls.HtmlTitle();
             object[] __endParams = new object[] {
                     @__ctrl,
                     null,
@@ -174,12 +153,7 @@ namespace ASP {
         [System.Diagnostics.DebuggerNonUserCode()]
         private System.Web.UI.HtmlControls.HtmlLink @__BuildControlcssPerProduct() {
             System.Web.UI.HtmlControls.HtmlLink @__ctrl;
-            if ((global::System.Web.HttpRuntime.WebObjectActivator != null)) {
-                @__ctrl = ((System.Web.UI.HtmlControls.HtmlLink)(global::System.Web.HttpRuntime.WebObjectActivator.GetService(typeof(global::System.Web.UI.HtmlControls.HtmlLink))));
-            }
-            else {
-                @__ctrl = new global::System.Web.UI.HtmlControls.HtmlLink();
-            }
+            @__ctrl = new global::System.Web.UI.HtmlControls.HtmlLink();
             // The field is assigned as soon as the control exists, so code-behind can reach
             // cssPerProduct while the page is being built.
             this.cssPerProduct = @__ctrl;
@@ -199,12 +173,7 @@ namespace ASP {
         [System.Diagnostics.DebuggerNonUserCode()]
         private System.Web.UI.HtmlControls.HtmlLink @__BuildControlstylePerProduct() {
             System.Web.UI.HtmlControls.HtmlLink @__ctrl;
-            if ((global::System.Web.HttpRuntime.WebObjectActivator != null)) {
-                @__ctrl = ((System.Web.UI.HtmlControls.HtmlLink)(global::System.Web.HttpRuntime.WebObjectActivator.GetService(typeof(global::System.Web.UI.HtmlControls.HtmlLink))));
-            }
-            else {
-                @__ctrl = new global::System.Web.UI.HtmlControls.HtmlLink();
-            }
+            @__ctrl = new global::System.Web.UI.HtmlControls.HtmlLink();
             this.stylePerProduct = @__ctrl;
             @__ctrl.ID = "stylePerProduct";
             ((System.Web.UI.IAttributeAccessor)(@__ctrl)).SetAttribute("rel", "stylesheet");
@@ -283,7 +252,7 @@ namespace ASP {
             // JSFolder is concatenated directly with the file name and is not encoded. It must end
             // with a path separator. For example, "/js/" gives "/js/jquery.js", but "/js" would
             // give "/jsjquery.js".
-            __w.Write(this.FT.BasePageUI.JSFolder);
+            __w.Write(global::FT.BasePageUI.JSFolder);
             this.__PageInspector_EndRenderTracing(new object[] {
                         __w});
             this.__PageInspector_BeginRenderTracing(new object[] {
@@ -303,7 +272,7 @@ namespace ASP {
                         767,
                         13,
                         false});
-            __w.Write(this.FT.BasePageUI.JSFolder);
+            __w.Write(global::FT.BasePageUI.JSFolder);
             this.__PageInspector_EndRenderTracing(new object[] {
                         __w});
             this.__PageInspector_BeginRenderTracing(new object[] {
@@ -321,7 +290,7 @@ namespace ASP {
                         854,
                         13,
                         false});
-            __w.Write(this.FT.BasePageUI.JSFolder);
+            __w.Write(global::FT.BasePageUI.JSFolder);
             this.__PageInspector_EndRenderTracing(new object[] {
                         __w});
             this.__PageInspector_BeginRenderTracing(new object[] {
@@ -374,12 +343,7 @@ namespace ASP {
         [System.Diagnostics.DebuggerNonUserCode()]
         private System.Web.UI.WebControls.HiddenField @__BuildControlhfLastSearched() {
             System.Web.UI.WebControls.HiddenField @__ctrl;
-            if ((global::System.Web.HttpRuntime.WebObjectActivator != null)) {
-                @__ctrl = ((System.Web.UI.WebControls.HiddenField)(global::System.Web.HttpRuntime.WebObjectActivator.GetService(typeof(global::System.Web.UI.WebControls.HiddenField))));
-            }
-            else {
-                @__ctrl = new global::System.Web.UI.WebControls.HiddenField();
-            }
+            @__ctrl = new global::System.Web.UI.WebControls.HiddenField();
             // hfLastSearched is a hidden field, so its value comes back on each postback.
             this.hfLastSearched = @__ctrl;
             @__ctrl.ID = "hfLastSearched";
@@ -409,12 +373,7 @@ namespace ASP {
         [System.Diagnostics.DebuggerNonUserCode()]
         private System.Web.UI.ScriptManager @__BuildControlsmPledgeRequest() {
             System.Web.UI.ScriptManager @__ctrl;
-            if ((global::System.Web.HttpRuntime.WebObjectActivator != null)) {
-                @__ctrl = ((System.Web.UI.ScriptManager)(global::System.Web.HttpRuntime.WebObjectActivator.GetService(typeof(global::System.Web.UI.ScriptManager))));
-            }
-            else {
-                @__ctrl = new global::System.Web.UI.ScriptManager();
-            }
+            @__ctrl = new global::System.Web.UI.ScriptManager();
             // The ScriptManager must precede any ASP.NET AJAX controls on the page. Only one may
             // exist per page.
             this.smPledgeRequest = @__ctrl;
@@ -463,12 +422,7 @@ namespace ASP {
         [System.Diagnostics.DebuggerNonUserCode()]
         private System.Web.UI.WebControls.Button @__BuildControlbtnPledgeView() {
             System.Web.UI.WebControls.Button @__ctrl;
-            if ((global::System.Web.HttpRuntime.WebObjectActivator != null)) {
-                @__ctrl = ((System.Web.UI.WebControls.Button)(global::System.Web.HttpRuntime.WebObjectActivator.GetService(typeof(global::System.Web.UI.WebControls.Button))));
-            }
-            else {
-                @__ctrl = new global::System.Web.UI.WebControls.Button();
-            }
+            @__ctrl = new global::System.Web.UI.WebControls.Button();
             this.btnPledgeView = @__ctrl;
             // ApplyStyleSheetSkin applies the page's stylesheet theme before the properties set
             // below. Explicit values such as CssClass therefore override the skin.
@@ -505,12 +459,7 @@ namespace ASP {
         [System.Diagnostics.DebuggerNonUserCode()]
         private System.Web.UI.WebControls.Button @__BuildControlbtnUnpledgeView() {
             System.Web.UI.WebControls.Button @__ctrl;
-            if ((global::System.Web.HttpRuntime.WebObjectActivator != null)) {
-                @__ctrl = ((System.Web.UI.WebControls.Button)(global::System.Web.HttpRuntime.WebObjectActivator.GetService(typeof(global::System.Web.UI.WebControls.Button))));
-            }
-            else {
-                @__ctrl = new global::System.Web.UI.WebControls.Button();
-            }
+            @__ctrl = new global::System.Web.UI.WebControls.Button();
             this.btnUnpledgeView = @__ctrl;
             @__ctrl.ApplyStyleSheetSkin(this);
             @__ctrl.ID = "btnUnpledgeView";
@@ -543,12 +492,7 @@ namespace ASP {
         [System.Diagnostics.DebuggerNonUserCode()]
         private System.Web.UI.WebControls.Button @__BuildControlbtnPledgeReport() {
             System.Web.UI.WebControls.Button @__ctrl;
-            if ((global::System.Web.HttpRuntime.WebObjectActivator != null)) {
-                @__ctrl = ((System.Web.UI.WebControls.Button)(global::System.Web.HttpRuntime.WebObjectActivator.GetService(typeof(global::System.Web.UI.WebControls.Button))));
-            }
-            else {
-                @__ctrl = new global::System.Web.UI.WebControls.Button();
-            }
+            @__ctrl = new global::System.Web.UI.WebControls.Button();
             this.btnPledgeReport = @__ctrl;
             @__ctrl.ApplyStyleSheetSkin(this);
             @__ctrl.ID = "btnPledgeReport";
@@ -648,12 +592,7 @@ namespace ASP {
         [System.Diagnostics.DebuggerNonUserCode()]
         private System.Web.UI.HtmlControls.HtmlAnchor @__BuildControlpledgeDisclaimerPage() {
             System.Web.UI.HtmlControls.HtmlAnchor @__ctrl;
-            if ((global::System.Web.HttpRuntime.WebObjectActivator != null)) {
-                @__ctrl = ((System.Web.UI.HtmlControls.HtmlAnchor)(global::System.Web.HttpRuntime.WebObjectActivator.GetService(typeof(global::System.Web.UI.HtmlControls.HtmlAnchor))));
-            }
-            else {
-                @__ctrl = new global::System.Web.UI.HtmlControls.HtmlAnchor();
-            }
+            @__ctrl = new global::System.Web.UI.HtmlControls.HtmlAnchor();
             this.pledgeDisclaimerPage = @__ctrl;
             @__ctrl.ID = "pledgeDisclaimerPage";
             // The disclaimer link opens in a new browsing context. The pledge page stays open.
@@ -689,12 +628,7 @@ namespace ASP {
         [System.Diagnostics.DebuggerNonUserCode()]
         private System.Web.UI.WebControls.TextBox @__BuildControltxtSearch() {
             System.Web.UI.WebControls.TextBox @__ctrl;
-            if ((global::System.Web.HttpRuntime.WebObjectActivator != null)) {
-                @__ctrl = ((System.Web.UI.WebControls.TextBox)(global::System.Web.HttpRuntime.WebObjectActivator.GetService(typeof(global::System.Web.UI.WebControls.TextBox))));
-            }
-            else {
-                @__ctrl = new global::System.Web.UI.WebControls.TextBox();
-            }
+            @__ctrl = new global::System.Web.UI.WebControls.TextBox();
             this.txtSearch = @__ctrl;
             @__ctrl.ApplyStyleSheetSkin(this);
             @__ctrl.ID = "txtSearch";
@@ -727,12 +661,7 @@ namespace ASP {
         [System.Diagnostics.DebuggerNonUserCode()]
         private System.Web.UI.WebControls.Button @__BuildControlbtnSearch() {
             System.Web.UI.WebControls.Button @__ctrl;
-            if ((global::System.Web.HttpRuntime.WebObjectActivator != null)) {
-                @__ctrl = ((System.Web.UI.WebControls.Button)(global::System.Web.HttpRuntime.WebObjectActivator.GetService(typeof(global::System.Web.UI.WebControls.Button))));
-            }
-            else {
-                @__ctrl = new global::System.Web.UI.WebControls.Button();
-            }
+            @__ctrl = new global::System.Web.UI.WebControls.Button();
             this.btnSearch = @__ctrl;
             @__ctrl.ApplyStyleSheetSkin(this);
             @__ctrl.ID = "btnSearch";
@@ -785,12 +714,7 @@ namespace ASP {
         [System.Diagnostics.DebuggerNonUserCode()]
         private System.Web.UI.WebControls.CheckBox @__BuildControl__control24() {
             System.Web.UI.WebControls.CheckBox @__ctrl;
-            if ((global::System.Web.HttpRuntime.WebObjectActivator != null)) {
-                @__ctrl = ((System.Web.UI.WebControls.CheckBox)(global::System.Web.HttpRuntime.WebObjectActivator.GetService(typeof(global::System.Web.UI.WebControls.CheckBox))));
-            }
-            else {
-                @__ctrl = new global::System.Web.UI.WebControls.CheckBox();
-            }
+            @__ctrl = new global::System.Web.UI.WebControls.CheckBox();
             @__ctrl.TemplateControl = this;
             @__ctrl.ApplyStyleSheetSkin(this);
             // The same ID, DPStock1, is used in every template instance. Client-side IDs are kept

@@ -1,0 +1,6 @@
+namespace TradingBL
+{
+    public class Report
+    {
+    }
+}

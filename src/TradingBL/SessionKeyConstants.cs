@@ -1,0 +1,7 @@
+namespace TradingBL
+{
+    public static class SessionKeyConstants
+    {
+        public const string ClientCode = "ClientCode";
+    }
+}

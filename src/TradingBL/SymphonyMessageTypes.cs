@@ -1,0 +1,8 @@
+namespace TradingBL
+{
+    public enum SymphonyMessageTypes
+    {
+        Warning,
+        Error
+    }
+}
