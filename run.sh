@@ -120,6 +120,7 @@ case "${1:-}" in
     start)
         install_packages; build; start_database; start_site
         trap stop_started EXIT
+        trap 'exit 130' INT TERM
         echo "Pledge page:  http://127.0.0.1:$PORT/PledgeRequest.aspx?type=1&Product=AERO&UserId=U1001&GroupId=G1&ManagerIP=127.0.0.1&DealerCode=C1001&GroupCode=G1&SessionId=S1&theme=L"
         echo "Report page:  http://127.0.0.1:$PORT/PledgeRequestReport.aspx"
         echo "Serving until stopped (Ctrl+C)."

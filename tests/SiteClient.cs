@@ -16,6 +16,7 @@ namespace PledgeSite.Tests
         public const string Db = "Server=127.0.0.1;Port=3306;Database=pledge;User ID=pledge;Password=pledge;";
 
         private readonly HttpClient http;
+        private KeyValuePair<string, List<KeyValuePair<string, string>>> lastPost;
         public string Html { get; private set; } = string.Empty;
         public Uri Url { get; private set; }
         public HttpStatusCode Status { get; private set; }
@@ -31,8 +32,14 @@ namespace PledgeSite.Tests
 
         public string Get(string path) => Send(new HttpRequestMessage(HttpMethod.Get, new Uri(new Uri(BaseUrl), path)));
 
-        public string Post(string path, IEnumerable<KeyValuePair<string, string>> fields) =>
-            Send(new HttpRequestMessage(HttpMethod.Post, new Uri(new Uri(BaseUrl), path)) { Content = new FormUrlEncodedContent(fields) });
+        public string Post(string path, IEnumerable<KeyValuePair<string, string>> fields)
+        {
+            lastPost = new KeyValuePair<string, List<KeyValuePair<string, string>>>(path, fields.ToList());
+            return Send(new HttpRequestMessage(HttpMethod.Post, new Uri(new Uri(BaseUrl), path)) { Content = new FormUrlEncodedContent(lastPost.Value) });
+        }
+
+        /// <summary>Sends the last POST again with the same data, as a browser's refresh of its result does.</summary>
+        public string Repost() => Post(lastPost.Key, lastPost.Value);
 
         /// <summary>Posts the current page's server form back as a browser would: its inputs, ticked boxes, changes, and the clicked control.</summary>
         public string PostBack(IDictionary<string, string> changes = null, string click = null, string eventTarget = null)
@@ -79,6 +86,18 @@ namespace PledgeSite.Tests
             Regex.Matches(Html, "name=\"(" + Regex.Escape(repeater) + "\\$ctl\\d+\\$" + Regex.Escape(id) + ")\"").Cast<Match>().Select(m => m.Groups[1].Value).ToList();
 
         public string InputValue(string name) => Attr(Regex.Match(Html, "<input[^>]*name=\"" + Regex.Escape(name) + "\"[^>]*>").Value, "value");
+
+        /// <summary>The opening tags of the elements whose id ends with this ID (Mono adds _N in repeater rows).</summary>
+        public List<string> Tags(string idEnd) =>
+            Regex.Matches(Html, "<[a-z]+[^>]*\\sid=\"[^\"]*" + Regex.Escape(idEnd) + "(_\\d+)?\"[^>]*>").Cast<Match>().Select(m => m.Value).ToList();
+
+        /// <summary>Stores a request of one scrip (name = ISIN) for a user, created the given hours after today's midnight.</summary>
+        public static void AddRequest(string userId, string userCode, string status, int hours, string isin, int quantity) =>
+            Scalar("INSERT INTO WAPledgeRequest (sUserId, sGroupId, sDepository, sStatus, sProduct, sUserCode, dCreatedOn) VALUES (@p0, 'G1', 'CDSL', @p2, 'AERO', @p1, CURDATE() + INTERVAL @p3 HOUR); " +
+                "INSERT INTO WAPledgeRequestScrip (nRequestId, sISIN, sScripName, nQuantity) VALUES (LAST_INSERT_ID(), @p4, @p4, @p5)", userId, userCode, status, hours, isin, quantity);
+
+        public static void RemoveRequests(string userId) =>
+            Scalar("DELETE s FROM WAPledgeRequestScrip s JOIN WAPledgeRequest r ON r.nRequestId = s.nRequestId WHERE r.sUserId = @p0; DELETE FROM WAPledgeRequest WHERE sUserId = @p0", userId);
 
         public static object Scalar(string sql, params object[] values)
         {
