@@ -13,10 +13,6 @@ namespace GenericDBManipulation
         public DataFetcher(string strConnectionName)
         {
             ConnectionStringSettings objSettings = ConfigurationManager.ConnectionStrings[strConnectionName];
-            if (objSettings == null)
-            {
-                throw new ConfigurationErrorsException("No connection string named '" + strConnectionName + "'.");
-            }
             objFactory = DbProviderFactories.GetFactory(objSettings.ProviderName);
             objConnection = objFactory.CreateConnection();
             objConnection.ConnectionString = objSettings.ConnectionString;

@@ -10,10 +10,6 @@ namespace Microsoft.Practices.EnterpriseLibrary.Data
         public static Database CreateDatabase(string name)
         {
             ConnectionStringSettings settings = ConfigurationManager.ConnectionStrings[name];
-            if (settings == null)
-            {
-                throw new ConfigurationErrorsException("No connection string named '" + name + "'.");
-            }
             return new Database(settings.ConnectionString, DbProviderFactories.GetFactory(settings.ProviderName));
         }
     }
