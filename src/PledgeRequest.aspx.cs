@@ -391,7 +391,7 @@ public partial class PledgeRequest : FT.BasePageUI
                 dtHoldings.Columns.Add("nCollateralPrice_New", typeof(string));
                 DataSet dsLTP = GetLTPFromScripISIN(dtHoldings, Convert.ToString(Session["OFConString"]));
 
-                Int32 nTotalCollateralMargin = 0;
+                decimal nTotalCollateralMargin = 0;
 
                 foreach (DataRow dr in dtHoldings.Rows)
                 {
@@ -612,6 +612,11 @@ public partial class PledgeRequest : FT.BasePageUI
                     if (dr["nLTP"].ToString() != "")
                     {
                         dr["nStockValue"] = (Convert.ToDecimal(dr["nAvailableQuantity"]) * Convert.ToDecimal(strLTP));
+                    }
+
+                    if (dr["nCollateralvalue"] != System.DBNull.Value)
+                    {
+                        nTotalCollateralMargin += Convert.ToDecimal(dr["nCollateralvalue"]);
                     }
                 }
                 lblTotColMargin.Text = nTotalCollateralMargin.ToString("0.00");
@@ -1132,7 +1137,7 @@ public partial class PledgeRequest : FT.BasePageUI
                                     {
                                         seqNofSec = nSecurityCount,
                                         securityISIN = hdnScripISIN.Value.Trim(),
-                                        qtyOfSecurities = lblScripName.Text,
+                                        qtyOfSecurities = Convert.ToInt32(txtReqQty.Text.Trim()),
                                         totQty = Convert.ToInt32(txtReqQty.Text.Trim()) * 1000,
                                         LenderName = "",
                                         Lenderid = "",
@@ -1313,6 +1318,7 @@ public partial class PledgeRequest : FT.BasePageUI
 
     protected override void OnPreRender(EventArgs e)
     {
+        base.OnPreRender(e);
         ViewState["update"] = Session["update"];
     }
 
@@ -1412,7 +1418,7 @@ public partial class PledgeRequest : FT.BasePageUI
         }
         catch (Exception ex)
         {
-            xmlDoc.InnerXml = string.Empty;
+            xmlDoc.RemoveAll();
             LogWriter.WriteLog("PledgeRequest.aspx", "GetLTPFromScripISIN", ex.ToString(), "DP");
         }
 
@@ -1795,7 +1801,7 @@ public partial class PledgeRequest : FT.BasePageUI
         catch (Exception ex)
         {
             ErrorLog.WriteLog("PledgeRequest.aspx.cs", "GenerateUnpledgeReqXML", ex.Message);
-            xmlDoc.InnerXml = string.Empty;
+            xmlDoc.RemoveAll();
         }
 
         return xmlDoc.InnerXml;

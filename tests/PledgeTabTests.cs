@@ -122,7 +122,8 @@ namespace PledgeSite.Tests
                 var form = DepositoryForm(site);
                 Assert.Equal("/PledgeGateway.aspx", form["@action"]);
                 Assert.Equal("MPI|LOCALBROKER|IN300999|WEB", string.Join("|", form["transactionType"], form["requestor"], form["requestorId"], form["channel"]));
-                Assert.Contains(Itc, form["orderReqDtls"]);
+                var security = JObject.Parse(form["orderReqDtls"])["orderDtls"]["secDtls"].Single();
+                Assert.Equal(Itc + "|3", security["securityISIN"] + "|" + security["qtyOfSecurities"]);
                 Assert.NotEmpty(form["requestTime"]);
                 Assert.NotEmpty(form["digiSign"]);
                 Assert.Equal("U2002|NSDL|InProgress", Scalar("SELECT CONCAT_WS('|', sUserId, sDepository, sStatus) FROM WAPledgeRequest WHERE nRequestId > @p0 AND sTxnRefNo = @p1", last, form["requestReference"]));

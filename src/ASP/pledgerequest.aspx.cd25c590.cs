@@ -125,7 +125,7 @@ namespace ASP {
             @__ctrl = new global::System.Web.UI.HtmlControls.HtmlMeta();
             @__ctrl.Name = "viewport";
             // The viewport content is sent to the browser exactly as written here.
-            @__ctrl.Content = "width=device-width, inital-scale=1.0";
+            @__ctrl.Content = "width=device-width, initial-scale=1.0";
             object[] __endParams = new object[] {
                     @__ctrl,
                     null,
