@@ -90,15 +90,15 @@ public partial class PledgeRequestReport : System.Web.UI.Page
             }
             else
             { 
-                // Here the repeaters keep whatever visibility they had from the previous request.
+                rptPledgeReport.Visible = false;
+                rptPledgeReportWave.Visible = false;
                 div_nodata.Attributes.Add("style", "visibility: visible;");
             }
 
         }
         catch (Exception ex)
         {
-            // Failures are only logged, so the page keeps its earlier contents and shows no
-            // message.
+            SymphonyMessage.SetMessage(SymphonyMessageTypes.Error, ex.Message);
             LogError.WriteToFile(ex.Message + " Stackkk:" + ex.StackTrace);
         }
     }
