@@ -105,7 +105,7 @@ public partial class PledgeRequest : FT.BasePageUI
                 string strDisclaimer = "";
                 for (int i = 0; i < strText.Length; i++)
                 {
-                    string strData = Convert.ToString(strText[i]);
+                    string strData = strText[i];
                     strDisclaimer = strDisclaimer + (i + 1) + ": " + strData + "<br>";
                 }
                 lblDisclaimer.Text = strDisclaimer;
@@ -212,8 +212,8 @@ public partial class PledgeRequest : FT.BasePageUI
             {
                 if (nvQS["Product"] != null)
                 {
-                    strProduct = Convert.ToString(nvQS["Product"].Trim());
-                    Session["Product"] = Convert.ToString(nvQS["Product"].Trim());
+                    strProduct = nvQS["Product"].Trim();
+                    Session["Product"] = nvQS["Product"].Trim();
                 }
 
                 if (strProduct.ToUpper() == "DIET")
@@ -309,8 +309,7 @@ public partial class PledgeRequest : FT.BasePageUI
             objUser = new User(strUserId, strGroupId, false, true, "", "");
             strQry = "Exec stp_GetDealerCodeDetails '" + (strUserId ?? "").Replace("'", "''") + "', '" + (strGroupId ?? "").Replace("'", "''") + "'";
             df = new DataFetcher(objUser.UserInfo.OMConString);
-            DataTable dt = new DataTable();
-            dt = df.ExecuteTable(strQry, ref nErrStatus, ref strErrMessage, 0);
+            DataTable dt = df.ExecuteTable(strQry, ref nErrStatus, ref strErrMessage, 0);
             df.CloseConnection();
 
             if (nErrStatus != 0)
@@ -359,11 +358,8 @@ public partial class PledgeRequest : FT.BasePageUI
                 if (dsRequest.Tables[1].Rows.Count > 0 && dsRequest.Tables[2].Rows.Count > 0)
                 {
                     DataSet dsOdinDP = new DataSet();
-                    DataTable tblOdinDp = new DataTable();
-                    DataTable tblOdinPool = new DataTable();
-
-                    tblOdinDp = dsRequest.Tables[1].Copy();
-                    tblOdinPool = dsRequest.Tables[2].Copy();
+                    DataTable tblOdinDp = dsRequest.Tables[1].Copy();
+                    DataTable tblOdinPool = dsRequest.Tables[2].Copy();
 
                     dsOdinDP.Tables.Add(tblOdinDp);
                     dsOdinDP.Tables.Add(tblOdinPool);
@@ -491,13 +487,13 @@ public partial class PledgeRequest : FT.BasePageUI
                                 pTemp = 0;
                             }
 
-                            dr["nCollateralvalue"] = Convert.ToString((dTemp + pTemp).ToString("0.00"));
+                            dr["nCollateralvalue"] = (dTemp + pTemp).ToString("0.00");
                         }
                         else
                         {
                             if (dr["nHairCutPercentage"] != System.DBNull.Value && dr["nHairCutPercentage"].ToString() != "0")
                             {
-                                dr["nCollateralvalue"] = Convert.ToString((Convert.ToInt32(dr["nPledgedReqQuantity"]) * Convert.ToDecimal(dr["nCollateralPrice"]) * (100 - Convert.ToDecimal(dr["nHairCutPercentage"])) / 100).ToString("0.00"));
+                                dr["nCollateralvalue"] = (Convert.ToInt32(dr["nPledgedReqQuantity"]) * Convert.ToDecimal(dr["nCollateralPrice"]) * (100 - Convert.ToDecimal(dr["nHairCutPercentage"])) / 100).ToString("0.00");
                             }
                             else
                             {
@@ -537,20 +533,20 @@ public partial class PledgeRequest : FT.BasePageUI
                                         pTemp = 0;
                                     }
 
-                                    dr["nCollateralvalue"] = Convert.ToString((dTemp + pTemp).ToString("0.00"));
+                                    dr["nCollateralvalue"] = (dTemp + pTemp).ToString("0.00");
                                 }
                                 else
                                 {
                                     if (dr["nPledgedReqQuantity"].ToString() != "" && dr["nHairCutPercentage"].ToString() != "" && dr["nHairCutPercentage"].ToString() != "0" && strLTP != "")
                                     {
-                                        dr["nCollateralvalue"] = Convert.ToString((Convert.ToInt32(dr["nPledgedReqQuantity"]) * Convert.ToDecimal(strLTP) * (100 - Convert.ToDecimal(dr["nHairCutPercentage"])) / 100).ToString("0.00"));
+                                        dr["nCollateralvalue"] = (Convert.ToInt32(dr["nPledgedReqQuantity"]) * Convert.ToDecimal(strLTP) * (100 - Convert.ToDecimal(dr["nHairCutPercentage"])) / 100).ToString("0.00");
                                     }
                                     else
                                     {
                                         dr["nCollateralvalue"] = "0.00";
                                     }
                                 }
-                                dr["nCollateralPrice_New"] = Convert.ToString(strLTP);
+                                dr["nCollateralPrice_New"] = strLTP;
                             }
                             catch(Exception ex)
                             {
@@ -584,20 +580,20 @@ public partial class PledgeRequest : FT.BasePageUI
                                     pTemp = 0;
                                 }
 
-                                dr["nCollateralvalue"] = Convert.ToString((dTemp + pTemp).ToString("0.00"));
+                                dr["nCollateralvalue"] = (dTemp + pTemp).ToString("0.00");
                             }
                             else
                             {
                                 if (dr["nPledgedReqQuantity"].ToString() != "" && dr["nHairCutPercentage"].ToString() != "" && dr["nClosingPrice"].ToString() != "" && dr["nHairCutPercentage"].ToString() != "0")
                                 {
-                                    dr["nCollateralvalue"] = Convert.ToString((Convert.ToInt32(dr["nPledgedReqQuantity"]) * dColPrice * (100 - Convert.ToDecimal(dr["nHairCutPercentage"])) / 100).ToString("0.00"));
+                                    dr["nCollateralvalue"] = (Convert.ToInt32(dr["nPledgedReqQuantity"]) * dColPrice * (100 - Convert.ToDecimal(dr["nHairCutPercentage"])) / 100).ToString("0.00");
                                 }
                                 else
                                 {
                                     dr["nCollateralvalue"] = "0.00";
                                 }
                             }
-                            dr["nCollateralPrice_New"] = Convert.ToString(dColPrice.ToString("0.00"));
+                            dr["nCollateralPrice_New"] = dColPrice.ToString("0.00");
                         }
                     }
 
@@ -731,8 +727,8 @@ public partial class PledgeRequest : FT.BasePageUI
                             string strTxnRefNo = "";
                             string strXMLOrderDetails = GenerateUnpledgeReqXML(dtRequest);
 
-                            Database datatable = DatabaseFactory.CreateDatabase(FT.GenericBL.GenericConfigManager.WEBADMIN_CONN_STRING);
-                            DataSet dsUnpledgeDetailsSQL = datatable.ExecuteDataSet("stp_WAInsertAndUpdateDPPledgeReq", strUserId, strGroupId, strDepository, strDPId, nTempCLientId, strTxnType, "New", strRequestor, strRequestorName, strCDSLBrokerOrdrNo, strChannel, strODINTxnRefNo, "InProgress", strOdinProduct, strXMLOrderDetails, user_ip, strExchangeCd, strSegmentCd, strCDSLBrokerOrderId, strCmBpid, strODINTxnRefNo, "", strTxnReqId, strTxnRefNo, nTempCLientId, strUserCode, strManagerIP);
+                            Database dbWAdmin = DatabaseFactory.CreateDatabase(FT.GenericBL.GenericConfigManager.WEBADMIN_CONN_STRING);
+                            DataSet dsUnpledgeDetailsSQL = dbWAdmin.ExecuteDataSet("stp_WAInsertAndUpdateDPPledgeReq", strUserId, strGroupId, strDepository, strDPId, nTempCLientId, strTxnType, "New", strRequestor, strRequestorName, strCDSLBrokerOrdrNo, strChannel, strODINTxnRefNo, "InProgress", strOdinProduct, strXMLOrderDetails, user_ip, strExchangeCd, strSegmentCd, strCDSLBrokerOrderId, strCmBpid, strODINTxnRefNo, "", strTxnReqId, strTxnRefNo, nTempCLientId, strUserCode, strManagerIP);
 
                             if (dsUnpledgeDetailsSQL != null && dsUnpledgeDetailsSQL.Tables.Count > 0 && dsUnpledgeDetailsSQL.Tables[0].Rows.Count > 0)
                             {
@@ -1039,14 +1035,14 @@ public partial class PledgeRequest : FT.BasePageUI
                                 strEncRequestData = GenericMethods.AESEncryptData(JsonConvert.SerializeObject(pledgeCDSLRequest), strDecrKey);
                             }
 
-                            var objTestRequest = new
+                            var objPledgeDetails = new
                             {
                                 DPId = nDPId,
                                 ReqId = strUniqueRefNo,
                                 Version = strVersion,
                                 PledgeRequest = pledgeCDSLRequest
                             };
-                            FT.GenericBL.ErrorLog.WriteLog("PLedgeRequest.aspx", "2_SubmitForm", "CDSL Pledge details: " + JsonConvert.SerializeObject(objTestRequest));
+                            FT.GenericBL.ErrorLog.WriteLog("PLedgeRequest.aspx", "2_SubmitForm", "CDSL Pledge details: " + JsonConvert.SerializeObject(objPledgeDetails));
                             ErrorLog.WriteLog("PLedgeRequest.aspx", "3_SubmitForm", "CDSL Pledge request: DPId: " + sDPId + "  ReqId: " + strUniqueRefNo + "  Pledge encrypted details: " + strEncRequestData + " Url: " + strRequestUrl);
                             if (!string.IsNullOrWhiteSpace(strEncRequestData))
                             {
@@ -1061,9 +1057,9 @@ public partial class PledgeRequest : FT.BasePageUI
                         else if (strDepository.ToUpper() == Constants.C_S_NSDL)
                         {
                             strSegmentId = "00";
-                            string strabc = FT.GenericBL.ConfigManager.PLEDGE_REQUEST_NEWNETNET_URL;
-                            strabc = strabc.Substring(0, strabc.LastIndexOf("/"));
-                            strPledgeNSDLResponsePath = (strabc + "/PledgeNSDLShowResponse.aspx");
+                            string strPledgeBaseUrl = FT.GenericBL.ConfigManager.PLEDGE_REQUEST_NEWNETNET_URL;
+                            strPledgeBaseUrl = strPledgeBaseUrl.Substring(0, strPledgeBaseUrl.LastIndexOf("/"));
+                            strPledgeNSDLResponsePath = (strPledgeBaseUrl + "/PledgeNSDLShowResponse.aspx");
 
                             nPledgeNSDLMultiISIN_Tries = Convert.ToInt32(FT.GenericBL.ConfigManager.PLEDGE_RESP_RETRY_TRIES);
                             nPledgeNSDLMultiRetry_Interval = Convert.ToInt32(FT.GenericBL.ConfigManager.PLEDGE_RESP_RETRY_INTERVAL_MS);
@@ -1074,7 +1070,7 @@ public partial class PledgeRequest : FT.BasePageUI
 
                             if (System.Configuration.ConfigurationManager.AppSettings["PLEDGELOG"] == "ON")
                             {
-                                ErrorLog.WriteLog("PledgeRequest.aspx", "nsdl.", "strUserCode " + strabc + "," + strPledgeNSDLResponsePath + "," + nPledgeNSDLMultiISIN_Tries + "," + nPledgeNSDLMultiRetry_Interval + "," + strUniqueRefNo + "," + strBrokerDpId + "," + strCDSLBrokerOrdrNo);
+                                ErrorLog.WriteLog("PledgeRequest.aspx", "nsdl.", "strUserCode " + strPledgeBaseUrl + "," + strPledgeNSDLResponsePath + "," + nPledgeNSDLMultiISIN_Tries + "," + nPledgeNSDLMultiRetry_Interval + "," + strUniqueRefNo + "," + strBrokerDpId + "," + strCDSLBrokerOrdrNo);
                             }
                             if (strAllowedExchange == "NSE")
                             {
@@ -1297,10 +1293,10 @@ public partial class PledgeRequest : FT.BasePageUI
 
                         string strXMLOrderDetails = GenericMethods.CreatePledgeReqDetailsXML(arrScripDetails);
 
-                        Database datatable = DatabaseFactory.CreateDatabase(FT.GenericBL.GenericConfigManager.WEBADMIN_CONN_STRING);
+                        Database dbWAdmin = DatabaseFactory.CreateDatabase(FT.GenericBL.GenericConfigManager.WEBADMIN_CONN_STRING);
                         strGroupId = Convert.ToString(Session["GroupId"]);
                         strManagerIP = Convert.ToString(Session["ManagerIP"]);
-                        DataSet dsPledgeDetailsSQL = datatable.ExecuteDataSet("stp_WAInsertAndUpdateDPPledgeReq", strUserId, strGroupId
+                        DataSet dsPledgeDetailsSQL = dbWAdmin.ExecuteDataSet("stp_WAInsertAndUpdateDPPledgeReq", strUserId, strGroupId
                             , strDepository, strDPId, nClientId, strTransactionType, "New", strRequestor, strRequestorID
                             , strCDSLBrokerOrdrNo, strChannel, strRequestTime, "InProgress", strProduct, strXMLOrderDetails
                             , user_ip, strAllowedExchange, strSegmentId, strBrokerDpId, strBrokerClientId
@@ -1324,20 +1320,19 @@ public partial class PledgeRequest : FT.BasePageUI
 
     private string GetTime()
     {
-        int day = Convert.ToInt32(DateTime.Now.Day.ToString());
-        int month = Convert.ToInt32(DateTime.Now.Month.ToString());
-        int year = Convert.ToInt32(DateTime.Now.Year.ToString());
+        int day = DateTime.Now.Day;
+        int month = DateTime.Now.Month;
+        int year = DateTime.Now.Year;
 
-        int hr = Convert.ToInt32(DateTime.Now.Hour.ToString());
-        int min = Convert.ToInt32(DateTime.Now.Minute.ToString());
-        int sec = Convert.ToInt32(DateTime.Now.Second.ToString());
+        int hr = DateTime.Now.Hour;
+        int min = DateTime.Now.Minute;
+        int sec = DateTime.Now.Second;
 
         DateTime curTime = new DateTime(year, month, day, hr, min, sec);
         DateTime epoch = new DateTime(1970, 1, 1, 0, 0, 0);
         TimeSpan span = curTime - epoch;
 
-        var totalSeconds = Convert.ToString(span.TotalSeconds);
-        return totalSeconds;
+        return Convert.ToString(span.TotalSeconds);
     }
 
     protected void gvPledge_RowDataBound(object sender, GridViewRowEventArgs e)
@@ -1351,7 +1346,6 @@ public partial class PledgeRequest : FT.BasePageUI
         XmlDocument xmlDoc = new XmlDocument();
         try
         {
-            Int32 nTempRowCounter = 1;
             LogWriter.WriteLog("DPHoldingView.aspx", "GetLTPFromScripISIN", "Step1", "DP");
             XmlNode xmlDecNode = xmlDoc.CreateNode(XmlNodeType.XmlDeclaration, "", "");
             xmlDoc.AppendChild(xmlDecNode);
@@ -1366,36 +1360,35 @@ public partial class PledgeRequest : FT.BasePageUI
                     XmlElement xmlSequence = xmlDoc.CreateElement("Sequence");
                     xmlSequence.Attributes.Append(FT.TradingBL.CommonMethods.CreateXmlAttribute(xmlDoc, "ISINCode", Convert.ToString(drTemp["sISIN"])));
                     xmlRoot.AppendChild(xmlSequence);
-                    nTempRowCounter += 1;
                 }
                 if (SessionManager.GetLoggedinUser != null)
                 {
-                    if (SessionManager.GetLoggedinUser.LoginAllowed.ContainsKey(1.ToString()))
+                    if (SessionManager.GetLoggedinUser.LoginAllowed.ContainsKey("1"))
                     {
-                        if (SessionManager.GetLoggedinUser.LoginAllowed[1.ToString()] == "ON")
+                        if (SessionManager.GetLoggedinUser.LoginAllowed["1"] == "ON")
                         {
                             XmlElement xmlExchAllowed = xmlDoc.CreateElement("ExchAllowed");
-                            xmlExchAllowed.Attributes.Append(FT.TradingBL.CommonMethods.CreateXmlAttribute(xmlDoc, "MktSegId", 1.ToString()));
+                            xmlExchAllowed.Attributes.Append(FT.TradingBL.CommonMethods.CreateXmlAttribute(xmlDoc, "MktSegId", "1"));
                             xmlRoot.AppendChild(xmlExchAllowed);
                         }
                     }
 
-                    if (SessionManager.GetLoggedinUser.LoginAllowed.ContainsKey(8.ToString()))
+                    if (SessionManager.GetLoggedinUser.LoginAllowed.ContainsKey("8"))
                     {
-                        if (SessionManager.GetLoggedinUser.LoginAllowed[8.ToString()] == "ON")
+                        if (SessionManager.GetLoggedinUser.LoginAllowed["8"] == "ON")
                         {
                             XmlElement xmlExchAllowed = xmlDoc.CreateElement("ExchAllowed");
-                            xmlExchAllowed.Attributes.Append(FT.TradingBL.CommonMethods.CreateXmlAttribute(xmlDoc, "MktSegId", 8.ToString()));
+                            xmlExchAllowed.Attributes.Append(FT.TradingBL.CommonMethods.CreateXmlAttribute(xmlDoc, "MktSegId", "8"));
                             xmlRoot.AppendChild(xmlExchAllowed);
                         }
                     }
 
-                    if (SessionManager.GetLoggedinUser.LoginAllowed.ContainsKey(512.ToString()))
+                    if (SessionManager.GetLoggedinUser.LoginAllowed.ContainsKey("512"))
                     {
-                        if (SessionManager.GetLoggedinUser.LoginAllowed[512.ToString()] == "ON")
+                        if (SessionManager.GetLoggedinUser.LoginAllowed["512"] == "ON")
                         {
                             XmlElement xmlExchAllowed = xmlDoc.CreateElement("ExchAllowed");
-                            xmlExchAllowed.Attributes.Append(FT.TradingBL.CommonMethods.CreateXmlAttribute(xmlDoc, "MktSegId", 512.ToString()));
+                            xmlExchAllowed.Attributes.Append(FT.TradingBL.CommonMethods.CreateXmlAttribute(xmlDoc, "MktSegId", "512"));
                             xmlRoot.AppendChild(xmlExchAllowed);
                         }
                     }
@@ -1713,8 +1706,7 @@ public partial class PledgeRequest : FT.BasePageUI
             DataSet dsRequest = dbconn.ExecuteDataSet("stp_GETPledgeDetail", Convert.ToString(Session["UserCode"]));
             if (dsRequest != null && dsRequest.Tables.Count > 0 && dsRequest.Tables[0].Rows.Count > 0)
             {
-                DataTable dtBO = new DataTable();
-                dtBO = new DataView(dsRequest.Tables[0]) { RowFilter = "nPledgedQuantity > 0" }.ToTable();
+                DataTable dtBO = new DataView(dsRequest.Tables[0]) { RowFilter = "nPledgedQuantity > 0" }.ToTable();
                 dtBO.Columns.Add("nUnPledgedReqQuantity", typeof(Int32));
                 if (dsQuantity.Tables.Count > 0 && dsQuantity.Tables[0].Rows.Count > 0)
                 {
@@ -1778,19 +1770,19 @@ public partial class PledgeRequest : FT.BasePageUI
                 node.Attributes.Append(xmlAttrib_3);
 
                 XmlAttribute xmlAttrib_4 = xmlDoc.CreateAttribute("DPPledgeQuantity"); //0
-                xmlAttrib_4.Value = Convert.ToString(0);
+                xmlAttrib_4.Value = "0";
                 node.Attributes.Append(xmlAttrib_4);
 
                 XmlAttribute xmlAttrib_5 = xmlDoc.CreateAttribute("DPPOOLPledgeQuantity"); //0
-                xmlAttrib_5.Value = Convert.ToString(0);
+                xmlAttrib_5.Value = "0";
                 node.Attributes.Append(xmlAttrib_5);
 
                 XmlAttribute xmlAttrib_6 = xmlDoc.CreateAttribute("HairCutPercentage"); //0
-                xmlAttrib_6.Value = Convert.ToString(0);
+                xmlAttrib_6.Value = "0";
                 node.Attributes.Append(xmlAttrib_6);
 
                 XmlAttribute xmlAttrib_7 = xmlDoc.CreateAttribute("CollateralPrice"); //0
-                xmlAttrib_7.Value = Convert.ToString(0);
+                xmlAttrib_7.Value = "0";
                 node.Attributes.Append(xmlAttrib_7);
 
 
@@ -1917,8 +1909,7 @@ public partial class PledgeRequest : FT.BasePageUI
     {
         if (e.Item.ItemType == ListItemType.Item || e.Item.ItemType == ListItemType.AlternatingItem)
         {
-            RepeaterItem item = e.Item;
-            Label lblStatus = item.FindControl("lbl_Statuss") as Label;
+            Label lblStatus = e.Item.FindControl("lbl_Statuss") as Label;
             if(lblStatus.Text == "Success")
             {
                 lblStatus.CssClass = "positive-chip font-size-10 font-medium";
