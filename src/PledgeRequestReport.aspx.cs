@@ -39,7 +39,6 @@ public partial class PledgeRequestReport : System.Web.UI.Page
         {
             reportBL = new Report();
             receiptBL = new ReceiptBL();
-            DataSet ds = new DataSet();
             
 
 
@@ -47,14 +46,14 @@ public partial class PledgeRequestReport : System.Web.UI.Page
             DateTime ToDate = Functions.ConvertToDate(TxtToDate.Text);
             // The from date is sent as the start of its day and the to date as 23:59:59 of its
             // day, so a range of 03/01/2024 to 03/01/2024 covers that whole single day.
-            KeyVal[] myParam1New = { new KeyVal("@Action", Constants.ListAll),
+            KeyVal[] reportParams = { new KeyVal("@Action", Constants.ListAll),
                     new KeyVal("@ClientCode",Session[SessionKeyConstants.ClientCode].ToString()),
                     new KeyVal("@FromDate",FrmDate.ToString("yyyy-MM-dd 00:00:00.000")),
                 new KeyVal("@ToDate",ToDate.ToString("yyyy-MM-dd 23:59:59.000"))
                 };
             // Only the first table of the returned set is read; no tables at all is treated the
             // same as no rows.
-            ds = (DataSet)generic.ExecuteSP(Constants.COMPASS_DM, "SP_GetPledgeRequestReportNew", myParam1New, Constants.DataSet);
+            DataSet ds = (DataSet)generic.ExecuteSP(Constants.COMPASS_DM, "SP_GetPledgeRequestReportNew", reportParams, Constants.DataSet);
             if (ds.Tables.Count > 0)
             {
                 if (ds.Tables[0].Rows.Count > 0)
