@@ -14,35 +14,35 @@ using Xunit;
 
 namespace PledgeSite.Tests
 {
-    /// <summary>The pledge page's Pledge tab (issue 3). T3U1 (CDSL) and T3U2 (NSDL) are this class's own users.</summary>
+    /// <summary>The pledge page's Pledge tab. PTU1 (CDSL) and PTU2 (NSDL) are this class's own users.</summary>
     public class PledgeTabTests : IDisposable
     {
         private const string Cleanup = @"
-            DELETE s FROM WAPledgeRequestScrip s JOIN WAPledgeRequest r ON r.nRequestId = s.nRequestId WHERE r.sUserId IN ('T3U1', 'T3U2');
-            DELETE FROM WAPledgeRequest WHERE sUserId IN ('T3U1', 'T3U2');
-            DELETE FROM WAUser WHERE sUserId IN ('T3U1', 'T3U2');
-            DELETE FROM OdinPledgeSetting WHERE sUserCode IN ('T3C1', 'T3C2');
-            DELETE FROM OdinDematAccount WHERE sUserCode IN ('T3C1', 'T3C2');
-            DELETE FROM OdinHolding WHERE sUserCode IN ('T3C1', 'T3C2');
-            DELETE FROM FeedLTP WHERE sISINCode LIKE 'T3IN%';";
+            DELETE s FROM WAPledgeRequestScrip s JOIN WAPledgeRequest r ON r.nRequestId = s.nRequestId WHERE r.sUserId IN ('PTU1', 'PTU2');
+            DELETE FROM WAPledgeRequest WHERE sUserId IN ('PTU1', 'PTU2');
+            DELETE FROM WAUser WHERE sUserId IN ('PTU1', 'PTU2');
+            DELETE FROM OdinPledgeSetting WHERE sUserCode IN ('PTC1', 'PTC2');
+            DELETE FROM OdinDematAccount WHERE sUserCode IN ('PTC1', 'PTC2');
+            DELETE FROM OdinHolding WHERE sUserCode IN ('PTC1', 'PTC2');
+            DELETE FROM FeedLTP WHERE sISINCode LIKE 'PTIN%';";
 
         // Haircuts and collateral prices in hundredths: ALPHA 10 % (pool 20 %) at 500.00, EPSILON 10 % (pool 20 %) at 100.00.
         private const string Fixture = Cleanup + @"
-            INSERT INTO WAUser VALUES ('T3U1', 'G1', 'T3C1', 'OdinOM', 'OdinFeed'), ('T3U2', 'G1', 'T3C2', 'OdinOM', 'OdinFeed');
-            INSERT INTO OdinPledgeSetting VALUES ('T3C1', 0, 0, 0, 0), ('T3C2', 0, 0, 0, 0);
-            INSERT INTO OdinDematAccount VALUES ('T3C1', 1, 'CDSL', '12081600', 33000001), ('T3C2', 1, 'NSDL', 'IN300126', 33000002);
+            INSERT INTO WAUser VALUES ('PTU1', 'G1', 'PTC1', 'OdinOM', 'OdinFeed'), ('PTU2', 'G1', 'PTC2', 'OdinOM', 'OdinFeed');
+            INSERT INTO OdinPledgeSetting VALUES ('PTC1', 0, 0, 0, 0), ('PTC2', 0, 0, 0, 0);
+            INSERT INTO OdinDematAccount VALUES ('PTC1', 1, 'CDSL', '12081600', 33000001), ('PTC2', 1, 'NSDL', 'IN300126', 33000002);
             INSERT INTO OdinHolding (sUserCode, sISIN, sScripName, nAvailableQuantity, nPledgedQuantity, nHairCutPercentage,
                 nPOOLHairCutPercentage, nCollateralPrice, nPoolQuantity, nDPQuantity, nClosingPrice) VALUES
-                ('T3C1', 'T3IN00000001', 'T3 ALPHA', 80, 10, 1000, 2000, 50000, 30, 60, 480),
-                ('T3C1', 'T3IN00000002', 'T3 BETA', 40, 0, 2500, 3000, 0, 10, 30, 195),
-                ('T3C1', 'T3IN00000003', 'T3 GAMMA', 20, 0, 1000, 1000, 0, 0, 20, 0),
-                ('T3C1', 'T3IN00000004', 'T3 DELTA', 10, 0, 5000, 5000, 0, 0, 10, 80),
-                ('T3C1', 'T3IN00000005', 'T3 EPSILON', 50, 30, 1000, 2000, 10000, 25, 20, 100),
-                ('T3C2', 'T3IN00000002', 'T3 BETA', 40, 0, 2500, 3000, 0, 10, 30, 195);
-            INSERT INTO FeedLTP VALUES ('T3IN00000001', 510, 505), ('T3IN00000002', 200, 198), ('T3IN00000003', 0, 101),
-                ('T3IN00000004', 0, 0), ('T3IN00000005', 100, 99);";
+                ('PTC1', 'PTIN00000001', 'PT ALPHA', 80, 10, 1000, 2000, 50000, 30, 60, 480),
+                ('PTC1', 'PTIN00000002', 'PT BETA', 40, 0, 2500, 3000, 0, 10, 30, 195),
+                ('PTC1', 'PTIN00000003', 'PT GAMMA', 20, 0, 1000, 1000, 0, 0, 20, 0),
+                ('PTC1', 'PTIN00000004', 'PT DELTA', 10, 0, 5000, 5000, 0, 0, 10, 80),
+                ('PTC1', 'PTIN00000005', 'PT EPSILON', 50, 30, 1000, 2000, 10000, 25, 20, 100),
+                ('PTC2', 'PTIN00000002', 'PT BETA', 40, 0, 2500, 3000, 0, 10, 30, 195);
+            INSERT INTO FeedLTP VALUES ('PTIN00000001', 510, 505), ('PTIN00000002', 200, 198), ('PTIN00000003', 0, 101),
+                ('PTIN00000004', 0, 0), ('PTIN00000005', 100, 99);";
 
-        private const string Alpha = "T3IN00000001", Beta = "T3IN00000002", Gamma = "T3IN00000003", Delta = "T3IN00000004", Epsilon = "T3IN00000005";
+        private const string Alpha = "PTIN00000001", Beta = "PTIN00000002", Gamma = "PTIN00000003", Delta = "PTIN00000004", Epsilon = "PTIN00000005";
         private const string Reliance = "INE002A01018", Hdfc = "INE040A01034", Itc = "INE154A01025";
         private const string UserParams = "Product={0}&UserId={1}&GroupId=G1&ManagerIP=127.0.0.1&DealerCode={2}&GroupCode=G1&SessionId=S1&theme={3}";
 
@@ -138,7 +138,7 @@ namespace PledgeSite.Tests
         [Fact]
         public void UnderPledgeQty0TheMarginUsesTheCollateralPriceElseTheLtpElseTheClose()
         {
-            var site = OpenT3(0, 0, 0);
+            var site = OpenWithPledgeSettings(0, 0, 0);
             Assert.Equal("31500.00", Cell(site, Alpha, "lblCollateralMargin"));
             Assert.Equal("6000.00", Cell(site, Beta, "lblCollateralMargin"));
             Assert.Equal("1818.00", Cell(site, Gamma, "lblCollateralMargin"));
@@ -149,7 +149,7 @@ namespace PledgeSite.Tests
         [Fact]
         public void UnderPledgeQty1TheMarginUsesThePoolHaircut()
         {
-            var site = OpenT3(1, 0, 0);
+            var site = OpenWithPledgeSettings(1, 0, 0);
             Assert.Equal("28000.00", Cell(site, Alpha, "lblCollateralMargin"));
             Assert.Equal("5600.00", Cell(site, Beta, "lblCollateralMargin"));
         }
@@ -157,7 +157,7 @@ namespace PledgeSite.Tests
         [Fact]
         public void UnderPledgeQty2WithDpPriority0TheDpQuantityGoesFirst()
         {
-            var site = OpenT3(2, 0, 0);
+            var site = OpenWithPledgeSettings(2, 0, 0);
             Assert.Equal("31000.00", Cell(site, Alpha, "lblCollateralMargin"));
             Assert.Equal("5900.00", Cell(site, Beta, "lblCollateralMargin"));
             Assert.Equal("1600.00", Cell(site, Epsilon, "lblCollateralMargin"));
@@ -166,7 +166,7 @@ namespace PledgeSite.Tests
         [Fact]
         public void UnderPledgeQty2WithDpPriority1ThePoolQuantityGoesFirst()
         {
-            var site = OpenT3(2, 1, 0);
+            var site = OpenWithPledgeSettings(2, 1, 0);
             Assert.Equal("30000.00", Cell(site, Alpha, "lblCollateralMargin"));
             Assert.Equal("1800.00", Cell(site, Epsilon, "lblCollateralMargin"));
         }
@@ -174,7 +174,7 @@ namespace PledgeSite.Tests
         [Fact]
         public void UnderPledgeColPrice1TheMarginUsesTheClosingPriceElseTheLtp()
         {
-            var site = OpenT3(0, 0, 1);
+            var site = OpenWithPledgeSettings(0, 0, 1);
             Assert.Equal("5850.00", Cell(site, Beta, "lblCollateralMargin"));
             Assert.Equal("1818.00", Cell(site, Gamma, "lblCollateralMargin"));
         }
@@ -183,9 +183,9 @@ namespace PledgeSite.Tests
         public void Type1EnctBase64ParametersOpenTheUsersPage()
         {
             var site = new SiteClient();
-            string plain = string.Format(UserParams, "WAVE", "T3U1", "T3C1", "D");
+            string plain = string.Format(UserParams, "WAVE", "PTU1", "PTC1", "D");
             site.Get("PledgeRequest.aspx?type=1&enct=" + Uri.EscapeDataString(Convert.ToBase64String(Encoding.ASCII.GetBytes(plain))));
-            Assert.Equal("T3 ALPHA", Cell(site, Alpha, "sScripName"));
+            Assert.Equal("PT ALPHA", Cell(site, Alpha, "sScripName"));
             Assert.Equal(new[] { "CSS/styles_pledge.css", "CSS/style_dark_wave_vars.css" }, Styles(site));
         }
 
@@ -193,9 +193,9 @@ namespace PledgeSite.Tests
         public void Type2EnctTripleDesParametersOpenTheUsersPage()
         {
             var site = new SiteClient();
-            string plain = string.Format(UserParams, "WAVE2", "T3U1", "T3C1", "L");
+            string plain = string.Format(UserParams, "WAVE2", "PTU1", "PTC1", "L");
             site.Get("PledgeRequest.aspx?type=2&enct=" + Uri.EscapeDataString(EncryptTDES(plain, Setting("WAVE_API_KEY"))));
-            Assert.Equal("T3 ALPHA", Cell(site, Alpha, "sScripName"));
+            Assert.Equal("PT ALPHA", Cell(site, Alpha, "sScripName"));
             Assert.Equal(new[] { "CSS/styles_pledge_wave_2_0.css", "CSS/wave2_styles_pledge_light.css" }, Styles(site));
         }
 
@@ -203,27 +203,27 @@ namespace PledgeSite.Tests
         public void ParametersPostedAsAFormOpenTheUsersPage()
         {
             var site = new SiteClient();
-            site.Post("PledgeRequest.aspx", string.Format(UserParams, "AERO", "T3U1", "T3C1", "D").Split('&')
+            site.Post("PledgeRequest.aspx", string.Format(UserParams, "AERO", "PTU1", "PTC1", "D").Split('&')
                 .Select(p => new KeyValuePair<string, string>(p.Split('=')[0], p.Split('=')[1])));
-            Assert.Equal("T3 ALPHA", Cell(site, Alpha, "sScripName"));
+            Assert.Equal("PT ALPHA", Cell(site, Alpha, "sScripName"));
             Assert.Equal(new[] { "CSS/styles_pledge.css", "CSS/style_dark_aero_vars.css" }, Styles(site));
         }
 
         [Fact]
         public void CdslPledgedtlsDecryptsToTheTickedIsinsAndQuantities()
         {
-            var site = OpenT3(0, 0, 0);
+            var site = OpenWithPledgeSettings(0, 0, 0);
             Pledge(site, (Alpha, 4), (Gamma, 9));
             string key = ConfigManager.AESEncodeDecode(Setting("PLEDGE_CDSL_ENCDECR_KEY"), 'D', "<CONFIG_DECRYPTION_KEY>");
             var request = JObject.Parse(ConfigManager.AESEncodeDecode(DepositoryForm(site)["pledgedtls"], 'D', key));
-            Assert.Equal("T3U1", (string)request["uccid"]);
+            Assert.Equal("PTU1", (string)request["uccid"]);
             Assert.Equal(new[] { Alpha + ":4", Gamma + ":9" }, request["isindtls"].Select(i => (string)i["isinCode"] + ":" + (string)i["tradeQty"]));
         }
 
         [Fact]
         public void NsdlDigiSignVerifiesAgainstTheCertificate()
         {
-            var site = Open("T3U2", "T3C2");
+            var site = Open("PTU2", "PTC2");
             Pledge(site, (Beta, 5));
             var f = DepositoryForm(site);
             string data = f["@action"] + "?transactionType=" + f["transactionType"] + "&requestor=" + f["requestor"] + "&requestorId=" + f["requestorId"]
@@ -238,12 +238,12 @@ namespace PledgeSite.Tests
         [Fact]
         public void RefreshingThePledgeResultStoresNothingTwice()
         {
-            var site = OpenT3(0, 0, 0);
+            var site = OpenWithPledgeSettings(0, 0, 0);
             Pledge(site, (Beta, 6));
-            Assert.Equal("1|1", Scalar("SELECT CONCAT(COUNT(DISTINCT r.nRequestId), '|', COUNT(*)) FROM WAPledgeRequest r JOIN WAPledgeRequestScrip s ON s.nRequestId = r.nRequestId WHERE r.sUserId = 'T3U1'"));
+            Assert.Equal("1|1", Scalar("SELECT CONCAT(COUNT(DISTINCT r.nRequestId), '|', COUNT(*)) FROM WAPledgeRequest r JOIN WAPledgeRequestScrip s ON s.nRequestId = r.nRequestId WHERE r.sUserId = 'PTU1'"));
             site.Repost();
             Assert.DoesNotContain("frmDepository", site.Html);
-            Assert.Equal("1|1", Scalar("SELECT CONCAT(COUNT(DISTINCT r.nRequestId), '|', COUNT(*)) FROM WAPledgeRequest r JOIN WAPledgeRequestScrip s ON s.nRequestId = r.nRequestId WHERE r.sUserId = 'T3U1'"));
+            Assert.Equal("1|1", Scalar("SELECT CONCAT(COUNT(DISTINCT r.nRequestId), '|', COUNT(*)) FROM WAPledgeRequest r JOIN WAPledgeRequestScrip s ON s.nRequestId = r.nRequestId WHERE r.sUserId = 'PTU1'"));
         }
 
         private static SiteClient Open(string userId, string userCode, SiteClient site = null)
@@ -253,10 +253,10 @@ namespace PledgeSite.Tests
             return site;
         }
 
-        private static SiteClient OpenT3(int pledgeQty, int dpPriority, int colPrice)
+        private static SiteClient OpenWithPledgeSettings(int pledgeQty, int dpPriority, int colPrice)
         {
-            SiteClient.Scalar("UPDATE OdinPledgeSetting SET PledgeQty = @p0, DPPriority = @p1, PledgeColPrice = @p2 WHERE sUserCode = 'T3C1'", pledgeQty, dpPriority, colPrice);
-            return Open("T3U1", "T3C1");
+            SiteClient.Scalar("UPDATE OdinPledgeSetting SET PledgeQty = @p0, DPPriority = @p1, PledgeColPrice = @p2 WHERE sUserCode = 'PTC1'", pledgeQty, dpPriority, colPrice);
+            return Open("PTU1", "PTC1");
         }
 
         /// <summary>Ticks the rows, enters their quantities and clicks Pledge, a second after the page was opened as a person would.</summary>

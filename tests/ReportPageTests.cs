@@ -6,10 +6,10 @@ using Xunit;
 
 namespace PledgeSite.Tests
 {
-    /// <summary>PledgeRequestReport.aspx for an own client T5C1: today a pending, a confirmed and a rejected request, and a confirmed one five days ago.</summary>
+    /// <summary>PledgeRequestReport.aspx for an own client RPC1: today a pending, a confirmed and a rejected request, and a confirmed one five days ago.</summary>
     public class ReportPageTests : IDisposable
     {
-        private const string User = "T5U1", Code = "T5C1";
+        private const string User = "RPU1", Code = "RPC1";
         private const string Warning = "alert(\"From Date Cannot Be Greater Than To Date\")";
 
         public ReportPageTests()

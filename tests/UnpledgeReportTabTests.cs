@@ -6,11 +6,11 @@ using Xunit;
 
 namespace PledgeSite.Tests
 {
-    /// <summary>The UnPledge and Report tabs of PledgeRequest.aspx, for an own user T4U1 (code T4C1, CDSL) whose
+    /// <summary>The UnPledge and Report tabs of PledgeRequest.aspx, for an own user UTU1 (code UTC1, CDSL) whose
     /// holdings are HDFC BANK (12 pledged), INFOSYS (none pledged) and RELIANCE (30 pledged, 7 being unpledged since yesterday).</summary>
     public class UnpledgeReportTabTests : IDisposable
     {
-        private const string User = "T4U1", Code = "T4C1", Reliance = "INE002A01018", Hdfc = "INE040A01034";
+        private const string User = "UTU1", Code = "UTC1", Reliance = "INE002A01018", Hdfc = "INE040A01034";
 
         public UnpledgeReportTabTests()
         {
